@@ -140,7 +140,7 @@ public class BallControl : MonoBehaviour
 
                 StartCoroutine("slowTimeAndReset");
 
-                var clone = Instantiate(effect[Random.Range(0, effect.Length - 1)], c.contacts[0].point, collidedObj.transform.rotation) as GameObject;
+                var clone = Instantiate(effect[Random.Range(0, effect.Length)], c.contacts[0].point, collidedObj.transform.rotation) as GameObject;
                 Destroy(clone, 0.6f);
 
                 GameController.showBallVelocity = true;
@@ -176,7 +176,7 @@ public class BallControl : MonoBehaviour
                 iTween.MoveTo(collidedObj,
                           iTween.Hash("position", new Vector3(0, -100, 0), "ignoretimescale", true, "time", 0.3f,
                            "easetype", iTween.EaseType.easeInBack, "islocal", true, "delay", 1.2f));
-                Instantiate(exPlosionParticle[Random.Range(0, exPlosionParticle.Length - 1)], c.contacts[0].point, Quaternion.identity);
+                Instantiate(exPlosionParticle[Random.Range(0, exPlosionParticle.Length)], c.contacts[0].point, Quaternion.identity);
                 // slowTimeAndReset skips its time change for one second after this.
                 lastExplosionTime = Time.timeSinceLevelLoad;
                 Camera.main.SendMessage("shakeCam", SendMessageOptions.DontRequireReceiver);

@@ -41,9 +41,9 @@ public class ballMover : MonoBehaviour {
         posX = thisTransform.position.x;
         posY = thisTransform.position.y;
         posZ = thisTransform.position.z;
-        // The % 10 keeps only the remainder of ballVelocity, e.g. 12.3 gives 0.9 - 2.3 = -1.4,
-        // which the clamp lifts to 0.7.
-        speed = 0.9f - BallControl.ballVelocity % 10;
+        // A tenth of ballVelocity comes off, so a longer swipe flies faster: e.g. 1.2 gives
+        // 0.9 - 0.12 = 0.78, and the clamp keeps the time between 0.7 and 0.95.
+        speed = 0.9f - BallControl.ballVelocity / 10;
         speed = Mathf.Clamp(speed, 0.7f, 0.95f);
         audio.Play();
         // A force ball ignores the computed duration and always takes 1 second, with a looping

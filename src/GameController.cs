@@ -149,16 +149,16 @@ public class GameController : MonoBehaviour
 			
 			
 				// Element 0 of this array is the group's own transform, so the random picks start
-				// at 1. Random.Range with int arguments excludes its upper bound, so the last
-				// child is never picked. The same child may be picked more than once, in which
-				// case the later material and name win.
+				// at 1. Random.Range with int arguments excludes its upper bound, which is the
+				// array's length so that every child can be picked. The same child may be picked
+				// more than once, in which case the later material and name win.
 				Transform[] transforms = canGroup.GetComponentsInChildren<Transform>();
 
 				
 				//special cans are picked at random based on the balls used
 				
 				
-				int childCount = transforms.Length-1;
+				int childCount = transforms.Length;
 				int i =1;
 
 
