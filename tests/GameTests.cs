@@ -110,8 +110,8 @@ public class GameTests
     {
         Play("wait 3", "level-1");
         Assert.True(Newest("can3").rigidbody.isKinematic);
-        var o = Play("wait 3;hit can1 sideBox;hit can1 floor;gone can1;hit can3 Ball;wait 0.5;show", "level-1");
-        Assert.StartsWith("ballsLeft \"3\" | points \"1\"", Lines(o, "texts: ").Single());
+        var o = Play("wait 3;hit can1 sideBox;hit can1 floor;wait 0.1;show;gone can1;hit can3 Ball;wait 0.5;show", "level-1");
+        Assert.All(Lines(o, "texts: "), texts => Assert.StartsWith("ballsLeft \"3\" | points \"1\"", texts));
         Assert.False(Newest("can3").rigidbody.isKinematic);
     }
 
@@ -142,21 +142,23 @@ public class GameTests
     }
 
     [Fact]
-    public void CasualGameEndsOnTheFinalCardWithTheBestScore()
+    public void CasualGameEndsOnTheFinalCardWithTheBestScoreWhichOpensLevelMode()
     {
-        var o = Play("wait 3;show;gone can1;gone can2;gone can3;wait 1;show" + Throws(11) + ";wait 2;show", "casualMode");
+        var o = Play("wait 3;show;gone can1;gone can2;gone can3;wait 1;show" + Throws(11) + ";wait 2;show;"
+            + "click Home;wait 4;click Play;wait 1;click l-e-v-e-l-Mode;wait 1;click level-3;wait 1.5", "casualMode");
         var texts = Lines(o, "texts: ");
         Assert.StartsWith("ballsLeft \"10\"", texts[0]);
         Assert.StartsWith("ballsLeft \"11\" | points \"3\" | messageText \"Added <color=red>Xtra</color> Ball\"", texts[1]);
         Assert.Equal("currentScore \"3\" | bestScore \"3\"", texts[2]);
         Assert.Equal("BestScore=3", Lines(o, "prefs: ").Last());
+        Assert.Contains("loaded level-3", o);
     }
 
     [Fact]
     public void CasualLayoutsStartAgainAtTheFourth()
     {
-        var o = Play("wait 3" + string.Concat(Enumerable.Repeat(";gone can1;gone can2;gone can3;wait 2.5", 5)) + ";show", "casualMode");
-        Assert.StartsWith("ballsLeft \"15\"", Lines(o, "texts: ").Single());
+        var o = Play("wait 3" + string.Concat(Enumerable.Repeat(";gone can1;gone can2;gone can3;wait 2.5", 4)) + ";show", "casualMode");
+        Assert.StartsWith("ballsLeft \"14\"", Lines(o, "texts: ").Single());
         Assert.Equal("layout4(Clone)", Newest("layout").name);
         Assert.DoesNotContain("Exception", o);
     }
@@ -164,9 +166,10 @@ public class GameTests
     [Fact]
     public void LevelClearedWithOneBallGetsThreeStarsAndNextLoadsTheNextLevel()
     {
-        var o = Play("wait 3;swipe can1;wait 0.9;hit Ball can1;gone can1;gone can2;gone can3;wait 5;show;click Next;wait 0.1", "level-4");
+        var o = Play("wait 3;swipe can1;wait 0.9;hit Ball can1;gone can1;gone can2;gone can3;wait 5;show;where star;click Next;wait 0.1", "level-4");
         Assert.Equal("rank \"Excellent\"", Lines(o, "texts: ").Single());
         Assert.Equal("level-4=3", Lines(o, "prefs: ").Single());
+        Assert.EndsWith("scale (0.80, 0.80, 0.80) active", Lines(o, "star at").Single());
         Assert.Contains("loaded level-5", o);
     }
 
@@ -229,7 +232,7 @@ public class GameTests
     [Fact]
     public void AdsComeAtMostOnceIn20SecondsAndAdMobAtMostFiveTimes()
     {
-        var games = Enumerable.Range(0, 8).Select(k => ";wait " + (k < 2 ? 0 : 20 * (k - 1)) + Throws(10) + ";wait 2;click Again;wait 0.1");
+        var games = Enumerable.Range(0, 8).Select(k => ";wait " + (k == 1 ? 12 : 25 * k) + Throws(10) + ";wait 2;click Again;wait 0.1");
         var o = Play("wait 4;click Play;wait 1;click casualMode;wait 4" + string.Concat(games), "mainMenu");
         Assert.Equal(7, o.Split("Android full add called").Length - 1);
         Assert.Equal("Chartboost interstitial show, " + string.Concat(Enumerable.Repeat("AdMob interstitial show, ", 5)) + "Heyzap rewarded show", Shows(o));
