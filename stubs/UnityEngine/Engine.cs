@@ -178,7 +178,7 @@ namespace UnityEngine
                 if (pair.Key is Behaviour b) ((Behaviour)pair.Value).on = b.on;
                 for (var t = pair.Key.GetType(); t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && (f.IsPublic || t.Namespace == "UnityEngine"))
+                        if (!f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || t.Namespace == "UnityEngine"))
                             f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), map));
             }
             copy.name = source.name + "(Clone)";
