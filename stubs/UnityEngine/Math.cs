@@ -131,7 +131,6 @@ namespace UnityEngine
     public static class Random
     {
         internal static System.Random source = new System.Random();
-        public static int seed { set { source = new System.Random(value); } }
         // The int form never returns its maximum; the float form may.
         public static int Range(int min, int max) { return max <= min ? min : source.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)source.NextDouble() * (max - min); }

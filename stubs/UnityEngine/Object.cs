@@ -179,19 +179,7 @@ namespace UnityEngine
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
 
-        // Setting the parent keeps the world position, as Unity does.
-        public Transform parent
-        {
-            get { return parentTransform; }
-            set
-            {
-                var p = position;
-                var r = rotation;
-                SetParent(value);
-                position = p;
-                rotation = r;
-            }
-        }
+        public Transform parent { get { return parentTransform; } }
         internal void SetParent(Transform value)
         {
             parentTransform?.children.Remove(this);
@@ -216,7 +204,6 @@ namespace UnityEngine
         public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
         public void Translate(float x, float y, float z) { position += rotation * new Vector3(x, y, z); }
         public Transform GetChild(int index) { return children[index]; }
-        public int childCount { get { return children.Count; } }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
