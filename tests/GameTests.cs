@@ -225,8 +225,10 @@ public class GameTests
     [Fact]
     public void EndOfAGameShowsAFullScreenAdChartboostFirst()
     {
-        var o = Play("wait 4;click Play;wait 1;click casualMode;wait 4" + Throws(10) + ";wait 1", "mainMenu");
+        var o = Play("wait 4;click Play;wait 1;click casualMode;wait 4" + Throws(10) + ";wait 1;click Home;wait 2", "mainMenu");
         Assert.Contains("Android full add called\nChartboost interstitial cached: True\nChartboost interstitial show\n", o);
+        Assert.Equal(2, o.Split("started ads").Length - 1);
+        Assert.Equal(1, o.Split("Heyzap start").Length - 1);
     }
 
     [Fact]
