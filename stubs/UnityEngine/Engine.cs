@@ -209,7 +209,7 @@ namespace UnityEngine
 
         static object Remap(object v, Dictionary<object, object> map)
         {
-            if (v is Array a && !(v is string))
+            if (v is Array a)
             {
                 var copy = (Array)a.Clone();
                 for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
@@ -218,17 +218,12 @@ namespace UnityEngine
             return v != null && map.TryGetValue(v, out var mapped) ? mapped : v;
         }
 
-        internal static void Request(int index)
+        internal static void Request(int index, object label = null)
         {
             if (index >= 0 && index < scenes.Length) pending = index;
-            else Debug.Log("Level '" + index + "' couldn't be loaded because it has not been added to the build settings.");
+            else Debug.Log("Level '" + (label ?? index) + "' couldn't be loaded because it has not been added to the build settings.");
         }
-        internal static void Request(string name)
-        {
-            int index = Array.FindIndex(scenes, s => s.name == name);
-            if (index >= 0) pending = index;
-            else Debug.Log("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
-        }
+        internal static void Request(string name) { Request(Array.FindIndex(scenes, s => s.name == name), name); }
 
         // Every object not kept goes, the scene is built, then its behaviours are enabled.
         public static void Load(int index)
