@@ -108,6 +108,19 @@ static class Scenes
     // camera round the origin.
     static void Game(bool levels)
     {
+        // Unity fixes no Start order between objects: here a level's cans start before the controller.
+        if (levels)
+        {
+            var stack = Make("stack", new Vector3(-10, 0, 5)).transform;
+            Can("can1", new Vector3(-1.5f, 3, 0), stack);
+            Can("can2", new Vector3(1.5f, 3, 0), stack);
+            var platform = Shape("platfrom", new Vector3(-10, 0, 8), Vector3.one);
+            var line = platform.AddComponent<lineMover>();
+            line.speed = 2;
+            line.targets = new[] { -13, -7 }.Select(x => Shape("waypoint", new Vector3(x, 0, 8), Vector3.one, null, false).transform).ToArray();
+            Can("can3", new Vector3(0, 3, 0), platform.transform);
+            Shape("sideBox", new Vector3(-14, 3, 5), new Vector3(1, 2, 1)).tag = "SideObj";
+        }
         var game = Make("GameController", Vector3.zero).AddComponent<GameController>();
         game.gameObject.AddComponent<AudioSource>();
         game.gameGravity = new Vector3(0, -20, 0);
@@ -154,19 +167,7 @@ static class Scenes
         Shape("wall-right", new Vector3(-5, 4, 2), new Vector3(1, 8, 8));
         Shape("wall-back", new Vector3(-10, 6, 12), new Vector3(14, 14, 1));
         Shape("table", new Vector3(-10, 1.5f, 5), new Vector3(8, 1, 3));
-        if (levels)
-        {
-            var stack = Make("stack", new Vector3(-10, 0, 5)).transform;
-            Can("can1", new Vector3(-1.5f, 3, 0), stack);
-            Can("can2", new Vector3(1.5f, 3, 0), stack);
-            var platform = Shape("platfrom", new Vector3(-10, 0, 8), Vector3.one);
-            var line = platform.AddComponent<lineMover>();
-            line.speed = 2;
-            line.targets = new[] { -13, -7 }.Select(x => Shape("waypoint", new Vector3(x, 0, 8), Vector3.one, null, false).transform).ToArray();
-            Can("can3", new Vector3(0, 3, 0), platform.transform);
-            Shape("sideBox", new Vector3(-14, 3, 5), new Vector3(1, 2, 1)).tag = "SideObj";
-        }
-        else
+        if (!levels)
         {
             game.canContainers = Enumerable.Range(0, 4).Select(k =>
             {

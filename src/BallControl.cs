@@ -79,8 +79,8 @@ public class BallControl : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Mouse0))
             mouseClickDownPos = Input.mousePosition.normalized;
 
-        //  if left mouse button was released
-        if (Input.GetKeyUp(KeyCode.Mouse0) && throwCount == 0)
+        //  if left mouse button was released and the ball is not thrown yet (the throw turns its gravity on)
+        if (Input.GetKeyUp(KeyCode.Mouse0) && throwCount == 0 && !rigidbody.useGravity)
         {
             mouseClickUpPosition = Input.mousePosition.normalized;
 

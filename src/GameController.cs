@@ -47,6 +47,12 @@ public class GameController : MonoBehaviour
 	}
 	
 	
+	// The cans count themselves in their Start, which may run before this Start, so the count
+	// from the last scene is cleared in Awake.
+	void Awake () {
+		OnScreenCansCount=0;
+	}
+	
 	//initial conditions
 	void Start () {
 
@@ -80,7 +86,6 @@ public class GameController : MonoBehaviour
 		if(scoreCard==null) scoreCard= GameObject.Find("scoreCard");
 		
 		ScoreDisplayer.pointsGainedCount=0;
-		OnScreenCansCount=0;
 		BallControl.ballUsedCount=0;
 		
 		// These sends use RequireReceiver, so a scoreCard with no handler for the message logs an

@@ -24,6 +24,7 @@ public class SpalshScreen : MonoBehaviour
 	{
 		// Scene index 1 is whatever is second in the build settings.
 		Application.LoadLevelAsync(1);
+		CancelInvoke("loadMenuLevel");
 		
 	}
 	
@@ -34,8 +35,8 @@ public class SpalshScreen : MonoBehaviour
 		ring.Rotate(0f, 0f, 10f);
 		
 		
-		// check for mouse button or touch press
-		if( Input.GetKey(KeyCode.Mouse0))
+		// check for mouse button or touch press, while the menu is not loading yet
+		if( Input.GetKey(KeyCode.Mouse0) && IsInvoking("loadMenuLevel"))
 		{
 			this.loadMenuLevel();
 		}

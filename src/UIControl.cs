@@ -189,6 +189,8 @@ public class UIControl : MonoBehaviour {
 		// The ball count is clamped to 1 to 4. For example, 1 ball gives 3 stars, 2 balls give 2
 		// stars, and 3 or more balls give 1 star.
 		int useCount = Mathf.Clamp(BallControl.ballUsedCount, 1, 4) ;
+		// An earlier, better rating of this level is kept.
+		int savedStars = PlayerPrefs.GetInt(Application.loadedLevelName,-1);
 		
 		//performed when cans are still left on the screen
 		if(GameController.OnScreenCansCount>0)
@@ -196,9 +198,9 @@ public class UIControl : MonoBehaviour {
 			displaystars.ShowStars(0);
 			LevelRankStatus.text="No Star";
 			Invoke("punchLevelRankStatus",0.6f);
-			// A failed level saves -1, which overwrites any earlier star rating. The menu shows -1
-			// as 0 stars, with the lock showing.
-			PlayerPrefs.SetInt(Application.loadedLevelName,-1);
+			// A failed level saves -1 unless it was rated before. The menu shows -1 as 0 stars,
+			// with the lock showing.
+			PlayerPrefs.SetInt(Application.loadedLevelName,savedStars);
 		}
 		
 		//gets the rank earned by the user when finished all the cans.
@@ -216,14 +218,14 @@ public class UIControl : MonoBehaviour {
 				displaystars.ShowStars(2);
 				LevelRankStatus.text="Good";
 				Invoke("punchLevelRankStatus",1.2f);
-				PlayerPrefs.SetInt(Application.loadedLevelName,2);
+				PlayerPrefs.SetInt(Application.loadedLevelName,Mathf.Max(savedStars,2));
 				break;
 			case 3:
 			case 4:
 				displaystars.ShowStars(1);
 				LevelRankStatus.text="Nice";
 				Invoke("punchLevelRankStatus",0.6f);
-				PlayerPrefs.SetInt(Application.loadedLevelName,1);
+				PlayerPrefs.SetInt(Application.loadedLevelName,Mathf.Max(savedStars,1));
 				break;
 			}
 		}

@@ -71,10 +71,11 @@ public class GameTests
     [Fact]
     public void SwipeThrowsTheBallInAnArcToThePointUnderTheRelease()
     {
-        var o = Play("wait 1.4;where Ball;wait 3;where Ball;swipe can;wait 0.2;where Ball;wait 1;where Ball", "casualMode");
+        var o = Play("wait 1.4;where Ball;wait 3;where Ball;swipe can;wait 0.2;where Ball;swipe wall-left;wait 1;where Ball", "casualMode");
         var at = Positions(o, "Ball");
         Assert.Equal(new Vector3(-10, -1, -10), at[0]);
         Assert.True(Newest("Ball").transform.localScale.x == 1 && at[1].Equals(new Vector3(-10, 1, -10)));
+        // A second swipe in flight does not turn the ball.
         var can = Newest("can3").transform.position;
         Assert.True((at[3] - new Vector3(can.x, can.y, can.z - 0.5f)).magnitude < 0.5f);
         // The ball rises fast and moves on at an even pace: an arc.
@@ -183,6 +184,10 @@ public class GameTests
         var level = GameObject.Find("level-2").transform;
         Assert.Equal("0 stars", level.GetChild(0).renderer.material.mainTexture.name);
         Assert.True(level.GetChild(1).gameObject.activeSelf);
+
+        // A worse replay keeps the stars earned before.
+        o = Play("wait 3;gone can1;gone can2;gone can3;wait 5;click Restart;wait 3" + Throws(3) + ";wait 4;show", "level-2");
+        Assert.Equal("level-2=3", Lines(o, "prefs: ").Single());
     }
 
     [Fact]

@@ -62,9 +62,12 @@ namespace UnityEngine
             return new[] { root }.Concat(root.transform.children.ToArray().SelectMany(c => Tree(c.gameObject)));
         }
 
+        // Awake once, when the object is first live, enabled or not; then OnEnable while enabled.
         internal static void Enabled(Behaviour b)
         {
-            if (b.on && !b.enableSent && !loading && !b.gameObject.prefab && !b.destroyed && b.gameObject.activeInHierarchy)
+            if (loading || b.gameObject.prefab || b.destroyed || !b.gameObject.activeInHierarchy) return;
+            if (!b.awake) { b.awake = true; Call(b, "Awake"); }
+            if (b.on && !b.enableSent)
             {
                 b.enableSent = true;
                 Call(b, "OnEnable");

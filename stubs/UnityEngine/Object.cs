@@ -150,7 +150,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        [NonSerialized] internal bool started, enableSent;
+        [NonSerialized] internal bool started, enableSent, awake;
         internal bool on = true;
         public bool enabled
         {
@@ -168,6 +168,8 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public void Invoke(string method, float time) { Engine.invokes.Add(new Engine.Timed { owner = this, method = method, at = Engine.time + time }); }
+        public void CancelInvoke(string method) { Engine.invokes.RemoveAll(t => t.owner == this && t.method == method); }
+        public bool IsInvoking(string method) { return Engine.invokes.Exists(t => t.owner == this && t.method == method); }
         public void StartCoroutine(string method) { Engine.Call(this, method); }
     }
 
