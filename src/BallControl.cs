@@ -161,8 +161,8 @@ public class BallControl : MonoBehaviour
                 GameController.showAddedBall = true;
                 collidedObj.name = "can";
                 collidedObj.renderer.material.mainTexture = normalCanTexture;
-                var ext = Instantiate(xtraPopUp, c.contacts[0].point, Quaternion.identity) as GameObject;
-                ext.transform.Translate(0, 0, -1);
+                var xtraPop = Instantiate(xtraPopUp, c.contacts[0].point, Quaternion.identity) as GameObject;
+                xtraPop.transform.Translate(0, 0, -1);
                 break;
             case "canExplosive":
 
@@ -187,8 +187,8 @@ public class BallControl : MonoBehaviour
                 GameController.showAddedBall = true;
                 collidedObj.name = "can";
                 collidedObj.renderer.material.mainTexture = normalCanTexture;
-                var extPop = Instantiate(forcePopUp, c.contacts[0].point, Quaternion.identity) as GameObject;
-                extPop.transform.Translate(0, 0, -1);
+                var forcePop = Instantiate(forcePopUp, c.contacts[0].point, Quaternion.identity) as GameObject;
+                forcePop.transform.Translate(0, 0, -1);
                 break;
         }
     }
@@ -246,11 +246,9 @@ public class BallControl : MonoBehaviour
 
     private void removeTween()
     {
-        iTween[] twe = gameObject.GetComponents<iTween>();
-
-        foreach (var twen in twe)
+        foreach (var tween in gameObject.GetComponents<iTween>())
         {
-            Destroy(twen);
+            Destroy(tween);
         }
     }
 

@@ -36,7 +36,7 @@ public class admanagers : MonoBehaviour {
 	}
 	static int mCCount = 0;
 	
-	static void leadboldShowFull()
+	static void leadboltShowFull()
 	{
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
