@@ -15,7 +15,7 @@ public class TutorialDestroy : MonoBehaviour {
 		{
 			// The swipe length is measured as a fraction of screen height, so a release more than
 			// 20% of the height away from the press closes the tutorial.
-			var distance = Vector2.Distance((Vector2)Input.mousePosition,startPos)/Screen.height;
+			var distance = Vector2.Distance(Input.mousePosition,startPos)/Screen.height;
 			if(distance>0.2f)Destroy(gameObject);
 		}
 	}

@@ -157,7 +157,7 @@ public class UIControl : MonoBehaviour {
 			//not the current level
 			//so we used the player prefs Best score and handled it over there and only desplay it here
 			bestScoreTextMesh.text = String.Empty+bestScore;
-			currentScoreTextMesh.text= String.Empty+ Mathf.RoundToInt(ScoreDisplayer.pointsGainedCount);
+			currentScoreTextMesh.text= String.Empty+ ScoreDisplayer.pointsGainedCount;
 			
 			iTween.MoveTo(finalScoreCard,iTween.Hash("position",Vector3.zero,"ignoretimescale", true,"time",1.2f,"easetype",iTween.EaseType.easeInOutBack,"delay",0.5f));
 		}

@@ -33,7 +33,7 @@ public class ballScale : MonoBehaviour {
 		ballScript.enabled = true;
     	// The name gets the used-ball count appended so ballMover can stop this ball's tween by
     	// name.
-    	ballSpringAnim=ballSpringAnim+string.Empty+BallControl.ballUsedCount;
+    	ballSpringAnim=ballSpringAnim+BallControl.ballUsedCount;
         iTween.MoveTo(gameObject, iTween.Hash("name",ballSpringAnim,"position", new Vector3(-10, 1, -10), "looptype", iTween.LoopType.none, "time", 2, "easetype", iTween.EaseType.easeOutElastic));
     }
 
